@@ -307,6 +307,10 @@ namespace HibernatingRhinos.NHibernate.Profiler.Appender
         /// </summary>
         public override void ActivateOptions()
         {
+            // Made before the application configures NHibernate, so that its session factories
+            // count statistics from their start.
+            statisticsProvider = new NHibernateStatisticsProvider();
+
             // this is run on the UI thread or web server start up, so must be fast
             ThreadPool.QueueUserWorkItem(InitializeAppenderOnBackground);
 
@@ -319,8 +323,6 @@ namespace HibernatingRhinos.NHibernate.Profiler.Appender
             try
             {
                 InitializeChannelToProfiler();
-
-                statisticsProvider = new NHibernateStatisticsProvider();
 
                 // Guards against starting a second sender thread if initialization runs again.
                 if (backgroundThreadForNotifyingProfiler == null)
@@ -337,7 +339,7 @@ namespace HibernatingRhinos.NHibernate.Profiler.Appender
             {
                 // Failures are only reported to log4net's internal log, leaving the appender
                 // queuing messages that are never sent.
-                LogLog.Error("Could not initalize appender properly", e);
+                LogLog.Error(typeof(AbstractNHibernateProfilerAppender), "Could not initalize appender properly", e);
             }
         }
 

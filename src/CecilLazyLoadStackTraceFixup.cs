@@ -92,7 +92,7 @@ namespace HibernatingRhinos.NHibernate.Profiler.Appender
 #pragma warning restore 618,612
 			if (location == null) // dynamic assembly?
 				return false;
-			AssemblyDefinition assembly = AssemblyFactory.GetAssembly(location);
+			AssemblyDefinition assembly = AssemblyDefinition.ReadAssembly(location, new ReaderParameters { ReadSymbols = true });
 			TypeDefinition cecilType = GetCecilType(nonLazyType, assembly);
 			if (cecilType == null)
 				return false;
@@ -110,9 +110,8 @@ namespace HibernatingRhinos.NHibernate.Profiler.Appender
 			                  	Type = cecilType.FullName
 			                  };
 
-			using (ISymbolReader symbolReader = new PdbFactory().CreateReader(cecilType.Module, location))
+			using (assembly)
 			{
-				symbolReader.Read(definition.Body);
 				AddDataFromPdbIfFound(definition, stackTraceFrame);
 			}
 			return true;
@@ -122,7 +121,7 @@ namespace HibernatingRhinos.NHibernate.Profiler.Appender
 		{
 			if (definition.Body.Instructions.Count == 0)
 				return;
-			SequencePoint sequencePoint = definition.Body.Instructions[0].SequencePoint;
+			SequencePoint sequencePoint = definition.DebugInformation.GetSequencePoint(definition.Body.Instructions[0]);
 
 			stackTraceFrame.Column = sequencePoint.StartColumn;
 			stackTraceFrame.Line = sequencePoint.StartLine;
@@ -144,7 +143,8 @@ namespace HibernatingRhinos.NHibernate.Profiler.Appender
 
 			// Matches by name and parameter types, so overloads resolve to the one with the same
 			// signature as the proxy method.
-			return cecilType.Methods.GetMethod(declaringMethod.Name, types.ToArray());
+			return cecilType.Methods.First(m => m.Name == declaringMethod.Name &&
+				m.Parameters.Select(p => p.ParameterType.FullName).SequenceEqual(types.Select(t => cecilType.Module.ImportReference(t).FullName)));
 		}
 
 		private static TypeDefinition GetCecilType(Type nonLazyType, AssemblyDefinition assembly)

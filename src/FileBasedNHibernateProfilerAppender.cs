@@ -17,9 +17,8 @@ namespace HibernatingRhinos.NHibernate.Profiler.Appender
 
 		protected override void OpenChannel()
 		{
-			// File.OpenWrite does not truncate, so shorter new output leaves older bytes at the
-			// end of an existing file.
-			stream = File.OpenWrite(Filename);
+			// File.Create truncates, so an existing file holds only this run's messages.
+			stream = File.Create(Filename);
 			writer = new MessageStreamWriter<MessageWrapper>(stream);
 		}
 

@@ -288,15 +288,11 @@ namespace HibernatingRhinos.NHibernate.Profiler.Appender
 				FieldInfo instancesField = sessionFactoryObjectFactoryType.GetField("Instances", BindingFlags.Static | BindingFlags.NonPublic);
 				factoryInstances = (IDictionary)instancesField.GetValue(null);
 
-				// Turns statistics on for every session factory that already exists; factories
-				// created afterwards are not touched here.
-				foreach (var factory in factoryInstances.Values)
-				{
-					var settingsProperty = factory.GetType().GetProperty("Settings");
-					var settings = settingsProperty.GetValue(factory, new object[0]);
-					var isStatisticsEnabled = settings.GetType().GetProperty("IsStatisticsEnabled");
-					isStatisticsEnabled.SetValue(settings, true, new object[0]);
-				}
+				// Configurations made from now on build factories that count from their start;
+				// other factories are turned on when Statistics first reads them.
+				var globalProperties = (IDictionary)assembly.GetType("NHibernate.Cfg.Environment")
+					.GetField("GlobalProperties", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+				globalProperties["generate_statistics"] = "true";
 
 				var sessionFactoryType = assembly.GetType("NHibernate.Impl.SessionFactoryImpl");
 				statisticsProperty = sessionFactoryType.GetProperty("Statistics");
@@ -318,6 +314,9 @@ namespace HibernatingRhinos.NHibernate.Profiler.Appender
 				foreach (var factory in factoryInstances.Values)
 				{
 					var value = statisticsProperty.GetValue(factory, new object[0]);
+					// NHibernate reads this flag, not the factory's settings, once the factory is built.
+					var isStatisticsEnabled = value.GetType().GetProperty("IsStatisticsEnabled");
+					isStatisticsEnabled.SetValue(value, true, new object[0]);
 					// A factory with no name is reported as "unnamed".
 					var factoryName = (string)sessionFactoryName.GetValue(factory) ?? "unnamed";
 					results.Add(new SessionFactoryStats
@@ -492,5 +491,33 @@ namespace HibernatingRhinos.NHibernate.Profiler.Appender
 				Filename = System.IO.Path.GetFileName(value);
 			}
 		}
+	}
+}
+namespace HibernatingRhinos.NHibernate.Profiler.Appender
+{
+	public delegate bool ProfilerAction();
+
+	[Serializable]
+	public class StackTraceInfo
+	{
+		public StackTraceFrame[] Frames { get; set; }
+	}
+
+	public class StackTraceGenerator
+	{
+		/// <summary>
+		/// The calling thread's stack, with file and line information.
+		/// </summary>
+		public StackTrace GetStackTrace()
+		{
+			return new StackTrace(true);
+		}
+	}
+}
+namespace HibernatingRhinos.NHibernate.Profiler.Appender.StackTraceFilters
+{
+	public interface IStackTraceFilter
+	{
+		bool Applies(string logger, string msg);
 	}
 }
