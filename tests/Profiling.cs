@@ -20,12 +20,13 @@ namespace Appender.Tests
 	/// </summary>
 	public sealed class ProfilerListener : IDisposable
 	{
-		private readonly TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+		private readonly TcpListener listener;
 		private readonly BlockingCollection<MessageWrapper> messages = new BlockingCollection<MessageWrapper>();
 		public int Connections;
 
-		public ProfilerListener()
+		public ProfilerListener(int port = 0)
 		{
+			listener = new TcpListener(IPAddress.Loopback, port);
 			listener.Start();
 			new Thread(Accept) { IsBackground = true }.Start();
 		}

@@ -65,6 +65,23 @@ namespace Appender.Tests
 		}
 
 		[Fact]
+		public void WithNoProfilerListeningItConnectsAgainOnlyAfter15Seconds()
+		{
+			int port;
+			using (var unused = new ProfilerListener())
+				port = unused.Port;
+			NHibernateProfiler.Initialize(new AppenderConfiguration { Port = port });
+			Thread.Sleep(1000);
+
+			using (var profiler = new ProfilerListener(port))
+			{
+				Thread.Sleep(3000);
+				Assert.Equal(0, profiler.Connections);
+				Assert.True(SpinWait.SpinUntil(() => profiler.Connections == 1, 15000));
+			}
+		}
+
+		[Fact]
 		public void StatisticsCountTheFactorysWorkAndArePublished()
 		{
 			var published = new AutoResetEvent(false);
