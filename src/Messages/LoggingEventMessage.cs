@@ -57,7 +57,6 @@ namespace HibernatingRhinos.NHibernate.Profiler.Appender.Messages {
           get { return HibernatingRhinosNHibernateProfilerMessages.internal__static_HibernatingRhinos_NHibernate_Profiler_Appender_Messages_LoggingEventMessage_StackTraceFrame__FieldAccessorTable; }
         }
 
-        public const int TypeFieldNumber = 1;
         private bool hasType;
         private string type_ = "";
         public bool HasType {
@@ -67,7 +66,6 @@ namespace HibernatingRhinos.NHibernate.Profiler.Appender.Messages {
           get { return type_; }
         }
 
-        public const int LineFieldNumber = 2;
         private bool hasLine;
         private int line_ = 0;
         public bool HasLine {
@@ -77,7 +75,6 @@ namespace HibernatingRhinos.NHibernate.Profiler.Appender.Messages {
           get { return line_; }
         }
 
-        public const int ColumnFieldNumber = 3;
         private bool hasColumn;
         private int column_ = 0;
         public bool HasColumn {
@@ -87,7 +84,6 @@ namespace HibernatingRhinos.NHibernate.Profiler.Appender.Messages {
           get { return column_; }
         }
 
-        public const int MethodFieldNumber = 4;
         private bool hasMethod;
         private string method_ = "";
         public bool HasMethod {
@@ -97,7 +93,6 @@ namespace HibernatingRhinos.NHibernate.Profiler.Appender.Messages {
           get { return method_; }
         }
 
-        public const int NamespaceFieldNumber = 5;
         private bool hasNamespace;
         private string namespace_ = "";
         public bool HasNamespace {
@@ -107,7 +102,6 @@ namespace HibernatingRhinos.NHibernate.Profiler.Appender.Messages {
           get { return namespace_; }
         }
 
-        public const int FullFilenameFieldNumber = 6;
         private bool hasFullFilename;
         private string fullFilename_ = "";
         public bool HasFullFilename {
@@ -376,7 +370,6 @@ namespace HibernatingRhinos.NHibernate.Profiler.Appender.Messages {
           get { return HibernatingRhinosNHibernateProfilerMessages.internal__static_HibernatingRhinos_NHibernate_Profiler_Appender_Messages_LoggingEventMessage_StackTraceInfo__FieldAccessorTable; }
         }
 
-        public const int FramesFieldNumber = 1;
         private scg::List<StackTraceFrame> frames_ = new scg::List<StackTraceFrame>();
         public scg::IList<StackTraceFrame> FramesList {
           get { return pbc::Lists.AsReadOnly(frames_); }
@@ -508,7 +501,6 @@ namespace HibernatingRhinos.NHibernate.Profiler.Appender.Messages {
     }
     #endregion
 
-    public const int MessageFieldNumber = 1;
     private bool hasMessage;
     private string message_ = "";
     public bool HasMessage {
@@ -518,7 +510,6 @@ namespace HibernatingRhinos.NHibernate.Profiler.Appender.Messages {
       get { return message_; }
     }
 
-    public const int LoggerFieldNumber = 2;
     private bool hasLogger;
     private string logger_ = "";
     public bool HasLogger {
@@ -528,7 +519,6 @@ namespace HibernatingRhinos.NHibernate.Profiler.Appender.Messages {
       get { return logger_; }
     }
 
-    public const int DateAsMillisecondsSinceUnixEpochFieldNumber = 3;
     private bool hasDateAsMillisecondsSinceUnixEpoch;
     private long dateAsMillisecondsSinceUnixEpoch_ = 0L;
     public bool HasDateAsMillisecondsSinceUnixEpoch {
@@ -538,7 +528,6 @@ namespace HibernatingRhinos.NHibernate.Profiler.Appender.Messages {
       get { return dateAsMillisecondsSinceUnixEpoch_; }
     }
 
-    public const int SessionIdFieldNumber = 4;
     private bool hasSessionId;
     private string sessionId_ = "";
     public bool HasSessionId {
@@ -548,7 +537,6 @@ namespace HibernatingRhinos.NHibernate.Profiler.Appender.Messages {
       get { return sessionId_; }
     }
 
-    public const int UrlFieldNumber = 5;
     private bool hasUrl;
     private string url_ = "";
     public bool HasUrl {
@@ -558,7 +546,6 @@ namespace HibernatingRhinos.NHibernate.Profiler.Appender.Messages {
       get { return url_; }
     }
 
-    public const int LevelFieldNumber = 7;
     private bool hasLevel;
     private int level_ = 0;
     public bool HasLevel {
@@ -568,7 +555,6 @@ namespace HibernatingRhinos.NHibernate.Profiler.Appender.Messages {
       get { return level_; }
     }
 
-    public const int ThreadContextFieldNumber = 8;
     private bool hasThreadContext;
     private string threadContext_ = "";
     public bool HasThreadContext {
@@ -578,7 +564,6 @@ namespace HibernatingRhinos.NHibernate.Profiler.Appender.Messages {
       get { return threadContext_; }
     }
 
-    public const int ThreadIdFieldNumber = 10;
     private bool hasThreadId;
     private string threadId_ = "";
     public bool HasThreadId {
@@ -588,7 +573,6 @@ namespace HibernatingRhinos.NHibernate.Profiler.Appender.Messages {
       get { return threadId_; }
     }
 
-    public const int StackTraceFieldNumber = 6;
     private bool hasStackTrace;
     private Types.StackTraceInfo stackTrace_ = Types.StackTraceInfo.DefaultInstance;
     public bool HasStackTrace {
@@ -598,7 +582,6 @@ namespace HibernatingRhinos.NHibernate.Profiler.Appender.Messages {
       get { return stackTrace_; }
     }
 
-    public const int ExceptionFieldNumber = 9;
     private bool hasException;
     private string exception_ = "";
     public bool HasException {

@@ -60,7 +60,6 @@ namespace HibernatingRhinos.NHibernate.Profiler.Appender.Messages {
           get { return HibernatingRhinosNHibernateProfilerMessages.internal__static_HibernatingRhinos_NHibernate_Profiler_Appender_Messages_StatisticsInformation_KeyValue__FieldAccessorTable; }
         }
 
-        public const int KeyFieldNumber = 1;
         private bool hasKey;
         private string key_ = "";
         public bool HasKey {
@@ -70,7 +69,6 @@ namespace HibernatingRhinos.NHibernate.Profiler.Appender.Messages {
           get { return key_; }
         }
 
-        public const int ValueFieldNumber = 2;
         private scg::List<string> value_ = new scg::List<string>();
         public scg::IList<string> ValueList {
           get { return pbc::Lists.AsReadOnly(value_); }
@@ -220,7 +218,6 @@ namespace HibernatingRhinos.NHibernate.Profiler.Appender.Messages {
     }
     #endregion
 
-    public const int NameFieldNumber = 1;
     private bool hasName;
     private string name_ = "";
     public bool HasName {
@@ -230,7 +227,6 @@ namespace HibernatingRhinos.NHibernate.Profiler.Appender.Messages {
       get { return name_; }
     }
 
-    public const int ItemsFieldNumber = 2;
     private scg::List<Types.KeyValue> items_ = new scg::List<Types.KeyValue>();
     public scg::IList<Types.KeyValue> ItemsList {
       get { return pbc::Lists.AsReadOnly(items_); }

@@ -145,19 +145,14 @@ namespace Google.ProtocolBuffers
 namespace Google.ProtocolBuffers.FieldAccess
 {
 	/// <summary>
-	/// Pairs a message descriptor with the names of the properties that hold its fields.
+	/// Pairs a message descriptor with the names of the properties that hold its fields. The project
+	/// reads no field by reflection, so the table is only made.
 	/// </summary>
 	public sealed class FieldAccessorTable<TMessage, TBuilder>
 	{
 		public FieldAccessorTable(MessageDescriptor descriptor, string[] propertyNames)
 		{
-			Descriptor = descriptor;
-			PropertyNames = propertyNames;
 		}
-
-		public MessageDescriptor Descriptor { get; private set; }
-
-		public IList<string> PropertyNames { get; private set; }
 	}
 }
 
