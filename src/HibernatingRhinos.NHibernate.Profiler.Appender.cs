@@ -83,6 +83,10 @@ namespace HibernatingRhinos.NHibernate.Profiler.Appender
 				logger.Level = Level.Debug;
 				logger.RemoveAppender("NHibernate.Profiler");
 			}
+			logFilename = null;
+			var profilerAppender = ((Logger)hierarchy.GetLogger("NHibernate")).RemoveAppender("NHibernate.Profiler");
+			if (profilerAppender != null)
+				profilerAppender.Close();
 		}
 
 		public static void Initialize(AppenderConfiguration configuration)

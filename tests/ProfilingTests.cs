@@ -125,18 +125,23 @@ namespace Appender.Tests
 		}
 
 		[Fact]
-		public void AfterStopSqlNoLongerReachesTheProfilerAndNothingRestarts()
+		public void AfterStopNothingReachesTheProfilerUntilInitializeConnectsAgain()
 		{
-			using (ProfilerListener profiler = Start(new AppenderConfiguration()))
+			var configuration = new AppenderConfiguration();
+			using (ProfilerListener profiler = Start(configuration))
 			{
-				AbstractNHibernateProfilerAppender appender = Appender;
 				NHibernateProfiler.Stop();
 				Assert.Null(Appender);
 
 				Sql.Debug("after stop");
-				appender.Close();
-				Assert.Null(WaitForEvent(profiler, "after stop", 1000));
+				LogManager.GetLogger("NHibernate.Cfg.Mine").Warn("warning after stop");
+				Assert.Null(profiler.WaitFor(w => w.Message.Message.EndsWith("after stop"), 1000));
 				Assert.Equal(1, profiler.Connections);
+
+				NHibernateProfiler.Initialize(configuration);
+				Assert.True(SpinWait.SpinUntil(() => profiler.Connections == 2, 10000));
+				Sql.Debug("initialized again");
+				Assert.NotNull(WaitForEvent(profiler, "initialized again"));
 			}
 		}
 
