@@ -50,6 +50,11 @@ namespace Appender.Tests
 			catch (SocketException)
 			{
 			}
+			catch (InvalidOperationException)
+			{
+				// Dispose stopped the listener: Mono then throws ObjectDisposedException (an
+				// InvalidOperationException) from a blocked accept, or this one from the next.
+			}
 		}
 
 		private void Read(TcpClient client)
