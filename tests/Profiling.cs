@@ -103,6 +103,11 @@ namespace Appender.Tests
 			configuration.Port = profiler.Port;
 			NHibernateProfiler.Initialize(configuration);
 			Assert.True(SpinWait.SpinUntil(() => profiler.Connections == 1, 10000));
+			// The appender finishes setting up its channel and sender thread on the thread pool;
+			// a Stop or Close that races with that can crash Mono, so tests start once an event
+			// has come through.
+			Sql.Debug("started");
+			Assert.NotNull(WaitForEvent(profiler, "started"));
 			return profiler;
 		}
 
