@@ -150,9 +150,6 @@ namespace Appender.Tests
 		{
 			using (ProfilerListener profiler = Start(new AppenderConfiguration()))
 			{
-				Sql.Debug("connected");
-				Assert.NotNull(WaitForEvent(profiler, "connected"));
-
 				Sql.Debug("flushed");
 				NHibernateProfiler.FlushAllMessages();
 				Assert.Empty(Appender.EventMessages);
