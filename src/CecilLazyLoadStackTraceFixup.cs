@@ -122,6 +122,8 @@ namespace HibernatingRhinos.NHibernate.Profiler.Appender
 			if (definition.Body.Instructions.Count == 0)
 				return;
 			SequencePoint sequencePoint = definition.DebugInformation.GetSequencePoint(definition.Body.Instructions[0]);
+			if (sequencePoint == null)
+				return;
 
 			stackTraceFrame.Column = sequencePoint.StartColumn;
 			stackTraceFrame.Line = sequencePoint.StartLine;

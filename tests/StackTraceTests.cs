@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using Castle.DynamicProxy;
@@ -14,13 +15,16 @@ namespace Appender.Tests
 		public virtual void Load()
 		{
 		}
+
+		// The compiler generates a field-like event's accessors with no sequence point.
+		public virtual event Action Changed;
 	}
 
 	public class LoggingInterceptor : IInterceptor
 	{
 		public void Intercept(IInvocation invocation)
 		{
-			LogManager.GetLogger("NHibernate.Loader.Loader").Error("lazy load");
+			LogManager.GetLogger("NHibernate.Loader.Loader").Error("lazy load " + invocation.Method.Name);
 		}
 	}
 
@@ -109,9 +113,11 @@ namespace Appender.Tests
 		{
 			using (ProfilerListener profiler = Start(new AppenderConfiguration { DotNotFixDynamicProxyStackTrace = doNotFix }))
 			{
-				new ProxyGenerator().CreateClassProxy<ProxiedEntity>(new LoggingInterceptor()).Load();
+				ProxiedEntity entity = new ProxyGenerator().CreateClassProxy<ProxiedEntity>(new LoggingInterceptor());
+				entity.Load();
+				entity.Changed += delegate { };
 
-				IList<StackTraceFrame> frames = FramesOf(profiler, "lazy load");
+				IList<StackTraceFrame> frames = FramesOf(profiler, "lazy load Load");
 				StackTraceFrame proxied = frames.SingleOrDefault(frame => frame.Type == typeof(ProxiedEntity).FullName);
 				Assert.Equal(doNotFix, frames.Any(frame => frame.Type.StartsWith("Castle.Proxies.") && frame.Method == "Load"));
 				Assert.Equal(doNotFix, proxied == null);
@@ -121,6 +127,9 @@ namespace Appender.Tests
 					Assert.EndsWith("StackTraceTests.cs", proxied.FullFilename);
 					Assert.True(proxied.Line > 0);
 				}
+				IList<StackTraceFrame> accessorFrames = FramesOf(profiler, "lazy load add_Changed");
+				Assert.Equal(doNotFix, !accessorFrames.Any(frame => frame.Type == typeof(ProxiedEntity).FullName &&
+					frame.Method == "add_Changed" && frame.FullFilename == "could not find source file"));
 			}
 		}
 	}
