@@ -467,7 +467,16 @@ namespace HibernatingRhinos.NHibernate.Profiler.Appender
             // Outside an HTTP request HttpContext.Current is null; an empty URL falls through to
             // the WCF action.
             if (HttpContext.Current != null)
-                url = HttpContext.Current.Request.Url.ToString();
+            {
+                // While the application starts, the context has no request yet and Request throws.
+                try
+                {
+                    url = HttpContext.Current.Request.Url.ToString();
+                }
+                catch (HttpException)
+                {
+                }
+            }
 
             if (!string.IsNullOrEmpty(url)) return url;
 
