@@ -305,7 +305,7 @@ namespace HibernatingRhinos.NHibernate.Profiler.Appender
 
 				statsProperties = assembly.GetType("NHibernate.Stat.StatisticsImpl").GetProperties();
 			}
-			catch (Exception) { }
+			catch (Exception) { factoryInstances = null; }
 		}
 
 		public SessionFactoryStats[] Statistics
