@@ -120,7 +120,7 @@ namespace HibernatingRhinos.NHibernate.Profiler.Appender
                 initializedPort = null;
 			    if (DoNotRestartNHProfLogging) 
 			        return;
-				ProfilerAppenderOnOnLoggerClose(configuration);
+				ProfilerAppenderOnOnLoggerClose(configuration, appender);
 			};
 
 			foreach (var loggerName in LoggerNames)
@@ -143,13 +143,19 @@ namespace HibernatingRhinos.NHibernate.Profiler.Appender
 			hierarchy.Configured = true;
 		}
 
-		private static void ProfilerAppenderOnOnLoggerClose(AppenderConfiguration configuration)
+		private static void ProfilerAppenderOnOnLoggerClose(AppenderConfiguration configuration, AbstractNHibernateProfilerAppender closedAppender)
 		{
 			var thread = new Thread(delegate()
 			{
 				// Short delay before reconnecting so a closing connection is not retried at once
 				// in a tight loop.
 				Thread.Sleep(250);
+				// The closed appender is taken off the loggers here, not while log4net may still be
+				// going through their appenders to close them.
+				Hierarchy hierarchy = (Hierarchy)LogManager.GetRepository();
+				foreach (var loggerName in LoggerNames)
+					((Logger)hierarchy.GetLogger(loggerName)).RemoveAppender(closedAppender);
+				((Logger)hierarchy.GetLogger("NHibernate")).RemoveAppender(closedAppender);
 				Initialize(configuration);
 			})
 			{
