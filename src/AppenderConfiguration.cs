@@ -1,10 +1,3 @@
-using System.Collections.Concurrent;
-using System.Reflection.Emit;
-using log4net.Util;
-using Mono.Cecil;
-using Mono.Cecil.Cil;
-using Mono.Cecil.Pdb;
-
 namespace HibernatingRhinos.NHibernate.Profiler.Appender
 {
     public class AppenderConfiguration

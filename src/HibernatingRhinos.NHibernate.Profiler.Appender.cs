@@ -7,7 +7,6 @@ using Google.ProtocolBuffers;
 using HibernatingRhinos.NHibernate.Profiler.Appender.Messages;
 using HibernatingRhinos.NHibernate.Profiler.Appender.StackTraceFilters;
 using log4net;
-using log4net.Config;
 using log4net.Repository.Hierarchy;
 using System.Collections;
 using System.Collections.Generic;
