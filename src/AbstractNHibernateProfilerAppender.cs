@@ -55,11 +55,11 @@ namespace HibernatingRhinos.NHibernate.Profiler.Appender
             try
             {
                 Assembly assembly = null;
-                foreach (Assembly assemblyL in AppDomain.CurrentDomain.GetAssemblies())
+                foreach (Assembly loadedAssembly in AppDomain.CurrentDomain.GetAssemblies())
                 {
-                    if (assemblyL.GetName().Name != "System.ServiceModel")
+                    if (loadedAssembly.GetName().Name != "System.ServiceModel")
                         continue;
-                    assembly = assemblyL;
+                    assembly = loadedAssembly;
                     break;
                 }
                 // Without System.ServiceModel the reflection handles stay null and

@@ -119,7 +119,7 @@ namespace HibernatingRhinos.NHibernate.Profiler.Appender
                 initializedPort = null;
 			    if (DoNotRestartNHProfLogging) 
 			        return;
-				ProfilerAppenderOnOnLoggerClose(configuration, appender);
+				ProfilerAppenderOnLoggerClose(configuration, appender);
 			};
 
 			foreach (var loggerName in LoggerNames)
@@ -142,7 +142,7 @@ namespace HibernatingRhinos.NHibernate.Profiler.Appender
 			hierarchy.Configured = true;
 		}
 
-		private static void ProfilerAppenderOnOnLoggerClose(AppenderConfiguration configuration, AbstractNHibernateProfilerAppender closedAppender)
+		private static void ProfilerAppenderOnLoggerClose(AppenderConfiguration configuration, AbstractNHibernateProfilerAppender closedAppender)
 		{
 			var thread = new Thread(delegate()
 			{
@@ -209,17 +209,17 @@ namespace HibernatingRhinos.NHibernate.Profiler.Appender
 		/// <summary>
 		/// Starts with a no-op handler so FlushAllMessages works even when nothing has subscribed.
 		/// </summary>
-		private static ProfilerAction flusAllMessages = () => false;
+		private static ProfilerAction flushAllMessages = () => false;
 
 		internal static event ProfilerAction FlushAllMessagesInternal
 		{
-			add { flusAllMessages += value; }
-			remove { flusAllMessages -= value; }
+			add { flushAllMessages += value; }
+			remove { flushAllMessages -= value; }
 		}
 
 		public static void FlushAllMessages()
 		{
-			flusAllMessages();
+			flushAllMessages();
 		}
 	}
 
@@ -385,13 +385,13 @@ namespace HibernatingRhinos.NHibernate.Profiler.Appender
 			var sessionIdLoggingContextType = Type.GetType("NHibernate.Impl.SessionIdLoggingContext, NHibernate");
 			if (sessionIdLoggingContextType == null)
 				return;
-			var mi = sessionIdLoggingContextType.GetProperty("SessionId", BindingFlags.Static | BindingFlags.Public);
-			if (mi == null)
+			var sessionIdProperty = sessionIdLoggingContextType.GetProperty("SessionId", BindingFlags.Static | BindingFlags.Public);
+			if (sessionIdProperty == null)
 				return;
-			var propertyInfo = mi.GetGetMethod();
-			if (propertyInfo == null)
+			var getter = sessionIdProperty.GetGetMethod();
+			if (getter == null)
 				return;
-			GetSessionId = (GetSessionIdDelegate)Delegate.CreateDelegate(typeof(GetSessionIdDelegate), propertyInfo);
+			GetSessionId = (GetSessionIdDelegate)Delegate.CreateDelegate(typeof(GetSessionIdDelegate), getter);
 		}
 
 		public delegate Guid? GetSessionIdDelegate();
