@@ -66,21 +66,19 @@ namespace HibernatingRhinos.NHibernate.Profiler.Appender
                 // hasWcfAssemblies stays false, which GetUrl checks before invoking them.
                 if (assembly == null)
                     return;
-                {
-                    // OperationContext.Current.IncomingMessageHeaders.Action
-                    var operationContextType = assembly.GetType("System.ServiceModel.OperationContext");
-                    wcfCurrent = operationContextType.GetProperty("Current", BindingFlags.Public | BindingFlags.Static | BindingFlags.FlattenHierarchy).GetGetMethod();
-                    wcfIncomingMessageHeaders = operationContextType.GetProperty("IncomingMessageHeaders", BindingFlags.Public | BindingFlags.Instance | BindingFlags.FlattenHierarchy).GetGetMethod();
+                // OperationContext.Current.IncomingMessageHeaders.Action
+                var operationContextType = assembly.GetType("System.ServiceModel.OperationContext");
+                wcfCurrent = operationContextType.GetProperty("Current", BindingFlags.Public | BindingFlags.Static | BindingFlags.FlattenHierarchy).GetGetMethod();
+                wcfIncomingMessageHeaders = operationContextType.GetProperty("IncomingMessageHeaders", BindingFlags.Public | BindingFlags.Instance | BindingFlags.FlattenHierarchy).GetGetMethod();
 
-                    var messageHeadersType = assembly.GetType("System.ServiceModel.Channels.MessageHeaders");
-                    wcfAction = messageHeadersType.GetProperty("Action", BindingFlags.Public | BindingFlags.Instance | BindingFlags.FlattenHierarchy).GetGetMethod();
+                var messageHeadersType = assembly.GetType("System.ServiceModel.Channels.MessageHeaders");
+                wcfAction = messageHeadersType.GetProperty("Action", BindingFlags.Public | BindingFlags.Instance | BindingFlags.FlattenHierarchy).GetGetMethod();
 
-                    // All three getters are needed to walk
-                    // OperationContext.Current.IncomingMessageHeaders.Action; any missing one
-                    // leaves WCF lookup disabled.
-                    if (wcfCurrent != null && wcfIncomingMessageHeaders != null && wcfAction != null)
-                        hasWcfAssemblies = true;
-                }
+                // All three getters are needed to walk
+                // OperationContext.Current.IncomingMessageHeaders.Action; any missing one
+                // leaves WCF lookup disabled.
+                if (wcfCurrent != null && wcfIncomingMessageHeaders != null && wcfAction != null)
+                    hasWcfAssemblies = true;
             }
             catch (Exception)
             {

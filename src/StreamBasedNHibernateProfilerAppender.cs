@@ -111,13 +111,12 @@ namespace HibernatingRhinos.NHibernate.Profiler.Appender
 			{
 				StatisticsInformation.Builder infoBuilder = new StatisticsInformation.Builder();
 				infoBuilder.Name = factoryStats.Name;
-				StatisticsInformation.Builder information = infoBuilder;
-				AddToDictionary(information,
+				AddToDictionary(infoBuilder,
 								factoryStats.Statistics);
 				MessageWrapper.Builder wrapperBuilder = new MessageWrapper.Builder();
 				wrapperBuilder.MessageId = Guid.NewGuid().ToString();
 				wrapperBuilder.Type = MessageWrapper.Types.MessageType.Statistics;
-				wrapperBuilder.Stats = information.Build();
+				wrapperBuilder.Stats = infoBuilder.Build();
 				wrappers.Add(wrapperBuilder.Build());
 			}
 
