@@ -85,9 +85,7 @@ namespace HibernatingRhinos.NHibernate.Profiler.Appender
 			// The proxy type derives from the real entity type, so the base type's assembly and
 			// method are looked up instead.
 			Type nonLazyType = type.BaseType;
-#pragma warning disable 618,612
 			string location = nonLazyType.Assembly.Location;
-#pragma warning restore 618,612
 			if (location == null) // dynamic assembly?
 				return false;
 			AssemblyDefinition assembly = AssemblyDefinition.ReadAssembly(location, new ReaderParameters { ReadSymbols = true });
